@@ -118,7 +118,14 @@ public class CaptureController : Singleton<CaptureController> {
     bool isSuccess = false;
 
     CapturedMData capturedData = capturedMList[slotNum];
-    
+    int cSeq = capturedData.tryEmploy(TimerUtils.Instance.getCurrentDateTimeString());
+    if (cSeq != -1) {
+      removeCaptureMonster(slotNum);
+      Singleton<CSlotController>.GetInstance.spawnForNewCharacter(CDao.Instance.CList[cSeq].cPosition, cSeq);
+      initCaptureGrid();
+      isSuccess = true;
+    }
+
     return isSuccess;
 
   }

@@ -59,6 +59,7 @@ public class HeroStatusDetailController : Singleton<HeroStatusDetailController> 
     private void setCData() {
         Debug.LogError("CDao.Instance.currentTeam.heroSeq : " + CDao.Instance.currentTeam.heroSeq);
         CData targetCData = CDao.Instance.CList[CDao.Instance.currentTeam.heroSeq];
+        selectedHeroSeq = targetCData.cSeq;
         sprite_character_icon.spriteName = targetCData.cStatusPrefab;
         label_hp.text = targetCData.cMaxHP.ToString();
         label_attack.text = targetCData.cAttack.ToString();

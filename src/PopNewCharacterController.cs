@@ -1,5 +1,4 @@
 using UnityEngine;
-using Garrano;
 
 /// <summary>
 /// Shows the hero just obtained, scaled to half size, in place of the front characters of the mix

@@ -77,7 +77,10 @@ public class ReincarnationController : MonoBehaviour {
 	}
 
 	private bool getCompensationItems() {
-		return false;
+		foreach (KeyValuePair<string, int> item in getCompensationItemList()) {
+			this.cInventoryController.addItem(new IData(IDao.Instance.IInitInfoList[item.Key].getIData(), item.Value));
+		}
+		return true;
 	}
 
 	public void rePosition() {

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Garrano;
 
 /// <summary>
 /// Builds the post-battle reward window: the gold amount, the item icons and the hero's animated
@@ -231,7 +230,7 @@ public class RewardsController : Singleton<RewardsController>
 			Singleton<CInventoryController>.GetInstance.addItem( oneItem.Value );
 		}
 
-		Singleton<GameManager>.GetInstance.gStatus = GameManager.Status.BattleEnd;
+		Singleton<GameManager>.GetInstance.gStatus = GameManager.STATUS.BattleEnd;
 	}
 
 	// 계속하기를 눌렀을 경우, 그냥 창 닫고 Matching으로 넘어감.

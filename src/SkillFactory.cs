@@ -1,4 +1,3 @@
-using RoSG;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.AI;
-using Garrano;
 
 /// <summary>
 /// Base for slot groups. Each position key maps to a 2D object, a 3D agent and the fighter's

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Garrano;
 
 // STAT
 // ㄴ 객체종류(몬스터 속성 관념)에 따른 능력치 보정 by STAT_TYPE

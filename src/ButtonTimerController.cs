@@ -1,0 +1,54 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The hire button of a captured monster: shows the time left until nextTryDateTimeString on its
+/// label and is enabled once that time has come; a click tries to hire the monster.
+/// </summary>
+public class ButtonTimerController : MonoBehaviour
+{
+    public CapturedMData capturedMData;
+    public string waitStartDateTimeString;
+    public string nextTryDateTimeString;
+
+    public UILabel label_time;
+
+    private IEnumerator countDown;
+
+    public void initialize()
+    {
+        UIButton button = GetComponent<UIButton>();
+        EventDelegate.Add(button.onClick, new EventDelegate(this, "tryToEmploy"));
+        if (countDown != null)
+        {
+            StopCoroutine(countDown);
+        }
+        countDown = CountDown(button);
+        StartCoroutine(countDown);
+    }
+
+    IEnumerator CountDown(UIButton button)
+    {
+        button.isEnabled = false;
+        TimeSpan left = DateUtils.parse(nextTryDateTimeString) - DateUtils.parse(TimerUtils.Instance.getCurrentDateTimeString());
+        while (left.TotalSeconds > 0)
+        {
+            label_time.text = string.Format("{0:00}:{1:00}", (int)left.TotalMinutes, left.Seconds);
+            yield return new WaitForSeconds(1f);
+            left = DateUtils.parse(nextTryDateTimeString) - DateUtils.parse(TimerUtils.Instance.getCurrentDateTimeString());
+        }
+        label_time.text = string.Empty;
+        button.isEnabled = true;
+    }
+
+    // A failed try sets the next try later, and the count-down starts again.
+    private void tryToEmploy()
+    {
+        if (!Singleton<CaptureController>.GetInstance.tryToCaptureMontser(capturedMData.slotNum))
+        {
+            nextTryDateTimeString = capturedMData.nextTryDateTime;
+            initialize();
+        }
+    }
+}

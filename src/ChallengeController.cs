@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ChallengeController : Singleton<ChallengeController>
+{
+    public GameObject challengeListUI;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MatchController : Singleton<MatchController>
+{
+    public bool isLoadingWindowOpened;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UtilController
+{
+    // Kinds of fighters: C = the player's characters, M = monsters.
+    public enum KIND
+    {
+        C,
+        M
+    }
+}
