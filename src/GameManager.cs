@@ -8,7 +8,9 @@ public class GameManager : Singleton<GameManager>
 {
     public enum GAMEMODE
     {
-        None
+        None,
+        // A match against the other side; the match flow sets it.
+        Match
     }
 
     public enum STATUS

@@ -92,6 +92,7 @@ public class IDao
             {
                 //처음 획득한 아이템인 경우
                 IData iData = new IData(++seq, IInitInfoList[iId].getIData());
+                iData.setICount(count);
                 // seq was already pre-incremented above, so iList and iList_Stackable share the
                 // same key. A stackable id therefore always points at exactly one entry.
                 iList.Add(seq, iData);
