@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The hire button of a captured monster: shows the time left until nextTryDateTimeString on its
-/// label and is enabled once that time has come; a click tries to hire the monster.
+/// label and is enabled once that time has come; a click tries to hire the monster. The row's
+/// release button frees the slot.
 /// </summary>
 public class ButtonTimerController : MonoBehaviour
 {
@@ -13,6 +14,7 @@ public class ButtonTimerController : MonoBehaviour
     public string nextTryDateTimeString;
 
     public UILabel label_time;
+    public UIButton btn_release;
 
     private IEnumerator countDown;
 
@@ -20,6 +22,7 @@ public class ButtonTimerController : MonoBehaviour
     {
         UIButton button = GetComponent<UIButton>();
         EventDelegate.Add(button.onClick, new EventDelegate(this, "tryToEmploy"));
+        EventDelegate.Add(btn_release.onClick, new EventDelegate(this, "release"));
         if (countDown != null)
         {
             StopCoroutine(countDown);
@@ -50,5 +53,11 @@ public class ButtonTimerController : MonoBehaviour
             nextTryDateTimeString = capturedMData.nextTryDateTime;
             initialize();
         }
+    }
+
+    private void release()
+    {
+        Singleton<CaptureController>.GetInstance.removeCaptureMonster(capturedMData.slotNum);
+        Singleton<CaptureController>.GetInstance.initCaptureGrid();
     }
 }
