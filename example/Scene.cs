@@ -452,7 +452,7 @@ public static class Scene
 
     // A game as fresh as at program start (Unity reloads the scripts on play): the game's lazily
     // made single instances (CDao, IDao, MDao, SDao, PSDao, StageDao, TimerUtils, WWWHelper) go.
-    static void FreshStatics()
+    public static void FreshStatics()
     {
         foreach (Type type in typeof(CDao).Assembly.GetTypes())
         {

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,7 +14,6 @@ public abstract class GameTest
 	{
 		Console.SetOut(log);
 		Engine.Reset();
-		foreach (var t in new[] { typeof(CDao), typeof(MDao), typeof(IDao), typeof(SDao), typeof(PSDao), typeof(StageDao) })
-			t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Scene.FreshStatics();
 	}
 }
