@@ -191,18 +191,19 @@ public class ActionController : MonoBehaviour
         isAgentOffsetSet = true;
     }
 
+    // Touches are handed on for slot fighters only; the hero (position -1) stands in no slot.
     private void OnMouseDown()
     {
-        UserTouchController.GetInstance.onTouchDownCharacter(this);
+        if (cData.cPosition >= 0) UserTouchController.GetInstance.onTouchDownCharacter(this);
     }
 
     private void OnMouseDrag()
     {
-        UserTouchController.GetInstance.onTouchDragCharacter(this);
+        if (cData.cPosition >= 0) UserTouchController.GetInstance.onTouchDragCharacter(this);
     }
 
     private void OnMouseUp()
     {
-        UserTouchController.GetInstance.onTouchUpCharacter(this);
+        if (cData.cPosition >= 0) UserTouchController.GetInstance.onTouchUpCharacter(this);
     }
 }

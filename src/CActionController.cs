@@ -10,9 +10,10 @@ public class CActionController : ActionController
 
     private ActionController target;
 
-    // cData has already grown; stats are taken again and HP filled.
+    // cData has already grown; the passive bonus follows it, stats are taken again and HP filled.
     public void levelUp()
     {
+        Singleton<PSkillFactory>.GetInstance.applyPassiveSkills();
         refreshStat();
         nowHp = maxHp;
         mHpControl.setHp(nowHp, maxHp);
@@ -30,13 +31,13 @@ public class CActionController : ActionController
     }
 
     /// <summary>
-    /// Selects the nearest live fighter of the other side, when it differs from the last one.
+    /// Selects the nearest live fighter of the other side.
     /// </summary>
     public void getAutoTarget()
     {
         ActionController[] targets = CalculateUtils.findTargetsForRangedAttack(
             cKind == "M" ? GameManager.GetInstance.cACList : GameManager.GetInstance.mACList, gameObject, float.MaxValue);
-        if (targets.Length > 0 && targets[0] != target)
+        if (targets.Length > 0)
         {
             target = targets[0];
             UserCharacterController.GetInstance.setSelected(target.gameObject);

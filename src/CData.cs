@@ -37,6 +37,8 @@ public class CData
 	public int cAttack;
 	public int cDefence;
 	public int cAvoidance;
+	// Passive skill bonus included in cMaxHP, cAttack and cDefence (PSkillFactory).
+	public int[] passiveBonus = new int[3];
 
 	// 전투 여부 및 위치조종
 	public int cTeamSeq;
@@ -294,12 +296,17 @@ public class CData
 	public void levelUp(int updatedLevel){
 		int diffLevel = updatedLevel - cLevel;
 		if (diffLevel > 0) {
+			// Only the base grows; the passive bonus is taken off and put back.
+			cMaxHP -= passiveBonus [0];
+			cAttack -= passiveBonus [1];
 			cMaxHP += Mathf.CeilToInt (cMaxHP * diffLevel * 0.1f);
 			// Mana grows only for characters that have mana, so zero-mana units stay at 0.
 			if (cMaxMana > 0) {
 				cMaxMana += Mathf.CeilToInt (cMaxMana * diffLevel * 0.1f);
 			}
 			cAttack += Mathf.CeilToInt (cAttack * diffLevel * 0.1f);
+			cMaxHP += passiveBonus [0];
+			cAttack += passiveBonus [1];
 			// A lower or equal level is ignored, so stats never shrink.
 			cLevel = updatedLevel;
 		}

@@ -100,10 +100,10 @@ public class EconomyController : Singleton<EconomyController> {
         bool isCristalCompleted = false;
         // The step is a fixed fraction of the gap between the label and the target, so every
         // change finishes in about SPEED_PROPERTY_CHANGE ticks whatever its size; e.g. a gap of
-        // 1,000 with a divisor of 50 moves 20 per tick. The label text must parse as a plain
-        // number here.
-        int speed_coin = Mathf.Abs(Mathf.CeilToInt((nowCoin - float.Parse(label_nowCoin.text)) / Constants.SPEED_PROPERTY_CHANGE));
-        int speed_cristal = Mathf.Abs(Mathf.CeilToInt((nowCristal - float.Parse(label_nowCristal.text)) / Constants.SPEED_PROPERTY_CHANGE));
+        // 1,000 with a divisor of 50 moves 20 per tick, and any change at least 1. The label text
+        // must parse as a plain number here.
+        int speed_coin = Mathf.CeilToInt(Mathf.Abs((nowCoin - float.Parse(label_nowCoin.text)) / Constants.SPEED_PROPERTY_CHANGE));
+        int speed_cristal = Mathf.CeilToInt(Mathf.Abs((nowCristal - float.Parse(label_nowCristal.text)) / Constants.SPEED_PROPERTY_CHANGE));
         Debug.LogError("speed_coin : " + speed_coin + " speed_cristal : " + speed_cristal);
         while (!isCoinCompleted || !isCristalCompleted) {
             // While the economy bar is hidden or a match start/finish animation is playing, the

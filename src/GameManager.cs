@@ -9,7 +9,7 @@ public class GameManager : Singleton<GameManager>
     public enum GAMEMODE
     {
         None,
-        // A match against the other side; the match flow sets it.
+        // The mode of a match, which these scripts do not start.
         Match
     }
 

@@ -39,6 +39,7 @@ public class InitiallizingController : MonoBehaviour {
         Singleton<CSlotController>.GetInstance.initialize();
         Singleton<MatchSlotController>.GetInstance.initialize();
         tutorialController.initialize();
+        tutorialController.runTutorial2();
         popBuyCharacterController.initialize();
         Singleton<UserCharacterController>.GetInstance.initialize();
         Singleton<MenuController>.GetInstance.initialize();
@@ -68,6 +69,7 @@ public class InitiallizingController : MonoBehaviour {
             if (CDao.Instance.currentTeam == null || Singleton<LoginManager>.GetInstance.nowUser.tData == null || Singleton<LoginManager>.GetInstance.nowUser.tData.heroSeq == 0) {            //팀데이터가 null일 때 즉, 신규생성 일 때
                 //기초영웅 설정
                 int heroSeq = CDao.Instance.addNewBaseHeroCharacter();
+                characterListController.updateOneObject(CDao.Instance.CList[heroSeq], CDao.Instance.CList[heroSeq].cLevel.ToString());
                 Singleton<CSlotController>.GetInstance.respawnCharacter(0);
                 Singleton<PSkillFactory>.GetInstance.applyPassiveSkills();
             } else {

@@ -61,10 +61,12 @@ public class JsonHelper : Singleton<JsonHelper> {
             yield break;
         }
         Debug.Log(json);
-        // The parsed strings are only held locally here; nothing is added to the list.
         Wrapper<string> wrapper = new Wrapper<string>();
         wrapper.array = jsonFromArray<string>(json.ToString());
-
+        foreach (string item in wrapper.array) {
+            CDao.Instance.addNewCharacter(item);
+        }
+        cStatusController.initCStatus3();
         yield return null;
     }
 

@@ -12,8 +12,6 @@ public class PSkillFactory : Singleton<PSkillFactory>
 
     // Levels by hero seq, then by psId.
     private Dictionary<int, Dictionary<string, int>> heroPSList = new Dictionary<int, Dictionary<string, int>>();
-    // Bonus now added to each character (by cSeq): HP, attack, defence.
-    private Dictionary<int, int[]> appliedBonus = new Dictionary<int, int[]>();
     private int selectedHeroSeq;
 
     // The team's hero unless another one is set.
@@ -85,11 +83,7 @@ public class PSkillFactory : Singleton<PSkillFactory>
 
         foreach (CData cData in CDao.Instance.CList.Values)
         {
-            int[] old;
-            if (!appliedBonus.TryGetValue(cData.cSeq, out old))
-            {
-                old = new int[STAT_NAMES.Length];
-            }
+            int[] old = cData.passiveBonus;
             int baseHp = cData.cMaxHP - old[0];
             int baseAttack = cData.cAttack - old[1];
             int baseDefence = cData.cDefence - old[2];
@@ -97,7 +91,7 @@ public class PSkillFactory : Singleton<PSkillFactory>
             cData.cMaxHP = baseHp + bonus[0];
             cData.cAttack = baseAttack + bonus[1];
             cData.cDefence = baseDefence + bonus[2];
-            appliedBonus[cData.cSeq] = bonus;
+            cData.passiveBonus = bonus;
         }
     }
 

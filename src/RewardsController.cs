@@ -80,6 +80,7 @@ public class RewardsController : Singleton<RewardsController>
 		// Gives 100 experience to the hero on every call. From and to values are read before and
 		// after the grant.
 		heroData.gainExp (100);
+		Singleton<PSkillFactory>.GetInstance.applyPassiveSkills();
 		// 애니메이션에 사용될 목표 값 설정.
 		int toExp = heroData.getExpFromCurrentLevel();
 		int toLevel = heroData.cLevel;

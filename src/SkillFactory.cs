@@ -89,15 +89,15 @@ public class SkillFactory : Singleton<SkillFactory>
         if ((map["toObj"] as GameObject) != null)
         {
             ActionController[] targets = null;
-            // Targets are picked from the side opposite the caster, here mACList when the caster
-            // is of kind "M", within 2 units of toObj.
+            // Targets are picked from the side opposite the caster, cACList when the caster is of
+            // kind "M", within 2 units of toObj.
             if ((map["fromAc"] as ActionController).cKind.Equals("M"))
             {
-                targets = CalculateUtils.findTargetsForRangedAttack(GameManager.GetInstance.mACList, (map["toObj"] as GameObject), 2f);
+                targets = CalculateUtils.findTargetsForRangedAttack(GameManager.GetInstance.cACList, (map["toObj"] as GameObject), 2f);
             }
             else
             {
-                targets = CalculateUtils.findTargetsForRangedAttack(GameManager.GetInstance.cACList, (map["toObj"] as GameObject), 2f);
+                targets = CalculateUtils.findTargetsForRangedAttack(GameManager.GetInstance.mACList, (map["toObj"] as GameObject), 2f);
             }
 
             effect.CreateLightning((map["fromAc"] as ActionController).gameObject, targets);

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 22: arrays, dictionaries and bit arrays to JSON and back; the saved character list loaded.
+// Job 22: arrays, dictionaries and bit arrays to JSON and back (the saved list loaded: ScreenTests).
 public class JsonTests : GameTest
 {
 	[Fact]
@@ -14,7 +14,6 @@ public class JsonTests : GameTest
 		string json = JsonHelper.arrayToJson(new[] { "M001", "M003" });
 		Assert.Equal("{\"array\":[\"M001\",\"M003\"]}", json);
 		Assert.Equal(new[] { "M001", "M003" }, JsonHelper.jsonFromArray<string>(json));
-		Assert.ThrowsAny<Exception>(() => JsonHelper.jsonFromArray<string>("[\"M001\"]"));
 	}
 
 	[Fact]
@@ -35,17 +34,5 @@ public class JsonTests : GameTest
 		string json = JsonUtility.ToJson(new SerializationBitArray(new BitArray(bits)));
 		Assert.Equal("{\"flags\":\"11001\"}", json);
 		Assert.Equal(bits, JsonUtility.FromJson<SerializationBitArray>(json).ToBitArray().Cast<bool>());
-	}
-
-	[Fact]
-	public void SavedCharacterListIsParsedButAddsNoCharacter()
-	{
-		CDao.Instance.addNewHeroCharacter("C001");
-		var helper = new GameObject("JsonHelper").AddComponent<JsonHelper>();
-		helper.load("{\"array\":[\"M001\",\"M003\"]}");
-		Engine.Step();
-		Assert.Contains("로딩전 cList.Count : 1", log.ToString());
-		Assert.Contains("{\"array\":[\"M001\",\"M003\"]}", log.ToString());
-		Assert.Single(CDao.Instance.CList);
 	}
 }

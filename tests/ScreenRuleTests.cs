@@ -26,6 +26,23 @@ public class ScreenRuleTests : ScreenTest
 	}
 
 	[Fact]
+	public void PassiveBonusesStayAPercentageOfTheLevelRulesStatsThroughLevelUps()
+	{
+		Run("wait 2.5");
+		CData rule = new CData(Hero, 0, -1);
+		rule.levelUp(4);
+		rule.levelUp(7);
+		string vitalityUp = "click " + W + "Tab_Ps_List/ScrollView/Grid/#0";
+		Run("click UI/Menu/btn_hero", vitalityUp, "click " + W + "Tab_Ps_Detail/btn_levelUp", "click " + W + "btn_close");
+		CSlotController.GetInstance.getExp(450);
+		Run("click UI/Menu/btn_hero", vitalityUp, "click " + W + "Tab_Ps_Detail/btn_levelUp", "click " + W + "btn_close");
+		CSlotController.GetInstance.getExp(950);
+		Assert.Equal((7, rule.cMaxHP + rule.cMaxHP * 10 / 100, rule.cAttack), (Hero.cLevel, Hero.cMaxHP, Hero.cAttack));
+		Run("click UI/Menu/btn_hero");
+		Assert.Equal((rule.cMaxHP + rule.cMaxHP * 10 / 100).ToString(), Text(W + "label_hp"));
+	}
+
+	[Fact]
 	public void EquippingAnotherWeaponPutsTheWornOneBackInTheListAndArmorListsArmorOnly()
 	{
 		Run("wait 2.5");
@@ -128,6 +145,9 @@ public class ScreenRuleTests : ScreenTest
 		MenuController.GetInstance.animator.SetTrigger("Idle");
 		Run("wait 2");
 		Assert.Equal("50", Text("UI/Economy/label_nowCristal"));
+		economy.addProperty("ruby", -25);
+		Run("wait 1");
+		Assert.Equal("25", Text("UI/Economy/label_nowCristal"));
 	}
 
 	[Fact]
@@ -197,6 +217,13 @@ public class ScreenRuleTests : ScreenTest
 	}
 
 	[Fact]
+	public void PressingTheHeroInStatusModeIsNotHandedToTheSlotTouches()
+	{
+		Run("wait 2.5", "press Slots2D/empty", "release Slots2D/empty", "press " + HERO, "release " + HERO);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
+	[Fact]
 	public void TheSameCharacterTwiceOrTwoKindsDoNotMix()
 	{
 		Run("wait 2.5");
@@ -220,6 +247,18 @@ public class ScreenRuleTests : ScreenTest
 	}
 
 	[Fact]
+	public void AClosedTargetInfoComesBackWhenTheSameMonsterIsSelectedAgain()
+	{
+		Run("wait 2.5");
+		Match(2);
+		SelectNearestMonster();
+		Run("click UI/PopInfo_Selected/btn_close");
+		Assert.False(Active("UI/PopInfo_Selected"));
+		SelectNearestMonster();
+		Assert.Equal((true, "Slime"), (Active("UI/PopInfo_Selected"), Text("UI/PopInfo_Selected/label_name")));
+	}
+
+	[Fact]
 	public void AnOpenEquipmentListOrAMatchKeepsStatusModeAndTheHeroWindowShut()
 	{
 		Run("wait 2.5", "click UI/Menu/btn_hero", "click " + W + "btn_weapon", "press Slots2D/empty", "release Slots2D/empty");
@@ -231,9 +270,10 @@ public class ScreenRuleTests : ScreenTest
 	}
 
 	[Fact]
-	public void TheIntroDoesNotStartOnceTheUserHasACharacter()
+	public void TheIntroStartsNeitherForAUserPastItNorOnceTheUserHasACharacter()
 	{
 		Run("wait 1.1");
+		LoginManager.GetInstance.nowUser.uTutorial = (int)TutorialController.Status.NEW_USER;
 		TutorialController.GetInstance.runTutorial2();
 		Run("wait 5.5");
 		Assert.Equal((false, 1f), (Active("UI/Tutorial/Tutorial_0"), Time.timeScale));
@@ -338,6 +378,18 @@ public class ScreenRuleTests : ScreenTest
 		Run("wait 0.1");
 		Assert.Contains(Math.Round(Find(HERO).transform.position.x, 2), new[] { 1.9, 2.5 });
 		Assert.NotNull(Find(HERO + "/theif_teleport(Clone)"));
+	}
+
+	[Fact]
+	public void ChainLightningStrikesTheCastersOtherSide()
+	{
+		Run("wait 2.5");
+		Match(2);
+		Cast("S005", Fighter(HERO), Find(SLIME));
+		Cast("S005", Fighter(SLIME), Find(HERO));
+		Run("wait 0.1");
+		Assert.Equal(1f - Hero.cAttack / 120f, Hp(SLIME), 4);
+		Assert.Equal(1f - 10f / Hero.cMaxHP, Hp(HERO), 4);
 	}
 
 	[Fact]

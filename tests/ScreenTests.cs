@@ -11,9 +11,11 @@ public abstract class ScreenTest : GameTest
 {
 	protected const string W = "UI/HeroStatus/Window/", ROW = "UI/Capture/Menu/ScrollView/Grid/#0/";
 
+	// The user has seen the intro, which else pauses the game 5 s after the start.
 	protected ScreenTest()
 	{
 		Scene.Build();
+		LoginManager.GetInstance.nowUser.uTutorial = (int)TutorialController.Status.HOW_TO_MIX;
 	}
 
 	// A line naming no object, or not understood, fails the test; one on an inactive object does nothing.
@@ -252,9 +254,8 @@ public class ScreenTests : ScreenTest
 	[Fact]
 	public void NewUserIntroPausesTheGameUntilSkipped()
 	{
-		Run("wait 0.1");
-		TutorialController.GetInstance.runTutorial2();
-		Run("wait 4.7");
+		LoginManager.GetInstance.nowUser.uTutorial = (int)TutorialController.Status.NEW_USER;
+		Run("wait 4.8");
 		Assert.False(Active("UI/Tutorial/Tutorial_0"));
 		Run("wait 0.4");
 		Assert.Equal((true, 0f), (Active("UI/Tutorial/Tutorial_0"), Time.timeScale));
@@ -302,7 +303,10 @@ public class ScreenTests : ScreenTest
 	[Fact]
 	public void BuyingAHeroMarksItOwnedAndShowsIt()
 	{
-		Run("wait 2.5", "click UI/CharacterList/Grid/#3", "wait 0.6");
+		Run("wait 2.5");
+		int baseHero = int.Parse(Hero.cId.Substring(1)) - 1;
+		Assert.Equal(("1", Color.white), (Find("UI/CharacterList").GetComponent<CharacterListController>().cLevels[Hero.cId], Find("UI/CharacterList/Grid/#" + baseHero).GetComponent<UISprite>().color));
+		Run("click UI/CharacterList/Grid/#3", "wait 0.6");
 		Assert.Equal(new Vector3(480f, 320f, 0f), Find("UI/Popup_Buy_Character").transform.position);
 		Assert.Equal(("30", "icon_thief"), (Text("UI/Popup_Buy_Character/COST"), Sprite("UI/Popup_Buy_Character/CHARACTER_ICON")));
 		Assert.Equal((Color)new Color32(0, 0, 0, 150), Find("UI/Popup_Buy_Character/CHARACTER_ICON").GetComponent<UISprite>().color);
@@ -315,6 +319,16 @@ public class ScreenTests : ScreenTest
 		Run("click UI/PopNewCharacter/Window/btn_close");
 		Assert.Equal((false, true), (Active("UI/PopNewCharacter/Window"), Active("UI/Mix/FrontCharacters")));
 		Assert.Empty(Children("UI/PopNewCharacter/Window/Character"));
+	}
+
+	[Fact]
+	public void ASavedCharacterListLoadedJoinsTheTeamAndTheMixList()
+	{
+		Run("wait 2.5");
+		JsonHelper.GetInstance.load("{\"array\":[\"M001\",\"M013\",\"M017\"]}");
+		Run("wait 0.1");
+		Assert.Equal(new[] { "M001", "M013", "M017" }, CDao.Instance.CList.Values.Skip(1).Select(c => c.cId));
+		Assert.Equal(new[] { "icon_slime", "icon_orc", "icon_orc_archer" }, Sprites("UI/Mix/Status/Grid", "ICON_CHARACTER").Skip(1));
 	}
 
 	[Fact]
