@@ -250,8 +250,9 @@ public static class Scene
         menuController.animator = menu.AddComponent<Animator>();
         GameObject tabs = Node("Tabs", menu);
         TabController tabController = tabs.AddComponent<TabController>();
-        UIToggle mixTab = Toggle(tabs, "tab_mix");
-        tabController.toggle_list = new List<UIToggle> { mixTab, Toggle(tabs, "tab_inventory") };
+        // Each tab shows its screen; the inventory's controller stays active (rewards find it as a singleton).
+        UIToggle mixTab = Toggle(tabs, "tab_mix", mix);
+        tabController.toggle_list = new List<UIToggle> { mixTab, Toggle(tabs, "tab_inventory", cInventory.inventory_scrollView.gameObject) };
         tabController.toCloseObj = new List<GameObject> { mix, inventory };
         Bind(tabs.AddComponent<UIButton>(), tabController, "closeAll");
 
@@ -508,10 +509,16 @@ public static class Scene
         return Add<UISprite>(parent, name);
     }
 
-    static UIToggle Toggle(GameObject parent, string name)
+    // A tab; a screen given starts hidden and shows while the tab is on.
+    static UIToggle Toggle(GameObject parent, string name, GameObject screen = null)
     {
         UIToggle toggle = Add<UIToggle>(parent, name);
         toggle.gameObject.AddComponent<UISprite>();
+        if (screen != null)
+        {
+            screen.SetActive(false);
+            toggle.onChange.Add(new EventDelegate(() => screen.SetActive(toggle.value)));
+        }
         return toggle;
     }
 

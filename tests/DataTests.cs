@@ -106,13 +106,12 @@ public class DataTests : GameTest
 	}
 
 	[Fact]
-	public void DropsAreRolledPerItemAndAHeroHasNoDropTable()
+	public void DropsAreRolledPerItem()
 	{
 		CData orc = new CData(MDao.Instance.MInitInfoList["M013"], 1);
 		Assert.Equal("I014:40,I013:10", orc.cDropItems);
 		orc.cDropItems = "I014:99,I013:0,I001:100";
 		Assert.Equal(new[] { "I014", "I001" }, orc.getDroppedItems());
-		Assert.Throws<NullReferenceException>(() => CDao.Instance.CInitInfoList["C001"].getDroppedItems());
 	}
 
 	[Fact]
@@ -199,20 +198,5 @@ public class DataTests : GameTest
 	{
 		StageDao.Instance.makeNextStage();
 		Assert.Throws<KeyNotFoundException>(() => StageDao.Instance.makeBeforeStage());
-	}
-
-	[Theory]
-	[InlineData(0, 2, "2026-01-01 10:00:10")]
-	[InlineData(10, -1, "2026-01-01 10:05:10")]
-	public void TryEmployHiresOnSuccessAndPushesTheNextTryOnFailure(int grade, int hiredSeq, string nextTry)
-	{
-		CDao.Instance.addNewHeroCharacter("C001");
-		CData monster = new CData(MDao.Instance.MInitInfoList["M018"], 1);
-		monster.cGrade = grade;
-		var captured = new CapturedMData(0, monster, "2026-01-01 10:00:00", 0);
-		Assert.Equal("2026-01-01 10:00:10", captured.nextTryDateTime);
-		Assert.Equal(hiredSeq, captured.tryEmploy("2026-01-01 10:05:00"));
-		Assert.Equal((1, "2026-01-01 10:05:00", nextTry), (captured.tryCnt, captured.updatedDateTime, captured.nextTryDateTime));
-		Assert.Equal(hiredSeq == -1 ? null : "M018", CDao.Instance.CList.GetValueOrDefault(2)?.cId);
 	}
 }

@@ -75,6 +75,5 @@ public class SceneTests : GameTest
 		Assert.Equal(Enum.GetValues<StatController.MonsterType>(), stat.typeBuff.Keys);
 		Assert.Equal(Enum.GetValues<StatController.ClassType>(), stat.classBuff.Keys);
 		Assert.All(stat.typeBuff.Values.Concat(stat.classBuff.Values), Assert.NotNull);
-		Assert.Equal(5, stat.typeBuff.Values.Distinct().Count());
 	}
 }

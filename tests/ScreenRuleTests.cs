@@ -228,8 +228,7 @@ public class ScreenRuleTests : ScreenTest
 	{
 		Run("wait 2.5");
 		AddTeam("M001", "M003");
-		Reopen("UI/Mix");
-		Run("click UI/Mix/Status/Grid/#1/Mix_Add_Button", "click UI/Mix/Status/Grid/#1/Mix_Add_Button");
+		Run("click UI/Menu/Tabs/tab_mix", "click UI/Mix/Status/Grid/#1/Mix_Add_Button", "click UI/Mix/Status/Grid/#1/Mix_Add_Button");
 		Assert.Equal(("icon_slime", ""), (Sprite("UI/Mix/slot_0"), Sprite("UI/Mix/slot_1")));
 		Run("click UI/Mix/Status/Grid/#2/Mix_Add_Button", "click UI/Mix/MixButton");
 		Assert.Equal(new[] { 2, 3, 0 }, CDao.Instance.currentTeam.posList.Take(3));
@@ -284,12 +283,11 @@ public class ScreenRuleTests : ScreenTest
 	{
 		Run("wait 2.5");
 		AddTeam("M001", "M001");
-		Reopen("UI/Mix");
 		TutorialController.GetInstance.runTutorial_1();
 		Run("wait 0.6");
 		string pointer = "UI/Tutorial/Tutorial_1/Pointer";
 		Run("click " + pointer + "/clickTrigger");
-		Assert.True(Find("UI/Menu/Tabs/tab_mix").GetComponent<UIToggle>().value);
+		Assert.True(Active("UI/Mix"));
 		Assert.Equal(Find("UI/Mix/Status/Grid/#1/Mix_Add_Button").transform.position, Find(pointer).transform.position);
 		Run("click " + pointer + "/clickTrigger");
 		Assert.Equal(("icon_slime", Find("UI/Mix/Status/Grid/#2/Mix_Add_Button").transform.position), (Sprite("UI/Mix/slot_0"), Find(pointer).transform.position));

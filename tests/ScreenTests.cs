@@ -57,13 +57,6 @@ public abstract class ScreenTest : GameTest
 		Run("wait 0.1");
 	}
 
-	// The screen opened again (the mix screen refreshes its list then).
-	protected static void Reopen(string path)
-	{
-		Find(path).SetActive(false);
-		Find(path).SetActive(true);
-	}
-
 	// Only the other side's slots are a SlotController: the hero's enemies, a monster's allies.
 	protected static void Cast(string sId, ActionController from, GameObject to)
 	{
@@ -269,8 +262,7 @@ public class ScreenTests : ScreenTest
 	{
 		Run("wait 2.5");
 		AddTeam("M001", "M001");
-		Reopen("UI/Mix");
-		Run("click UI/Mix/Status/Grid/#1/Mix_Add_Button", "click UI/Mix/Status/Grid/#2/Mix_Add_Button");
+		Run("click UI/Menu/Tabs/tab_mix", "click UI/Mix/Status/Grid/#1/Mix_Add_Button", "click UI/Mix/Status/Grid/#2/Mix_Add_Button");
 		Assert.Equal(("icon_slime", "icon_slime"), (Sprite("UI/Mix/slot_0"), Sprite("UI/Mix/slot_1")));
 		Run("click UI/Mix/MixButton");
 		CData orc = Assert.Single(CDao.Instance.CList.Values, c => !c.isUserCharacter);
@@ -348,9 +340,9 @@ public class ScreenTests : ScreenTest
 	{
 		Find("UI/Scrollbar").GetComponent<UIScrollBar>().value = 0.4f;
 		Run("wait 2.5", "click UI/Menu/Tabs/tab_mix");
-		Assert.True(Find("UI/Menu/Tabs/tab_mix").GetComponent<UIToggle>().value);
+		Assert.True(Find("UI/Menu/Tabs/tab_mix").GetComponent<UIToggle>().value && Active("UI/Mix"));
 		Run("click UI/Menu/Tabs");
-		Assert.False(Find("UI/Menu/Tabs/tab_mix").GetComponent<UIToggle>().value);
+		Assert.False(Find("UI/Menu/Tabs/tab_mix").GetComponent<UIToggle>().value || Active("UI/Mix"));
 		Assert.Equal(0.4f, Find("UI/Scrollbar").GetComponent<ScrollbarController>().currentValue);
 		PopupController popup = Find("UI/Popup").GetComponent<PopupController>();
 		popup.initialize(PopupController.StartAnimation.FromLeft);

@@ -8,7 +8,7 @@ class Program
 {
 	static void Main(string[] args)
 	{
-		string port = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("HERO_SERVER_PORT") ?? "8181";
+		string port = args.Length > 0 ? args[0] : "8181";
 		string dataPath = Path.Combine(AppContext.BaseDirectory, "heroes.json");
 
 		HttpListener listener = new HttpListener();

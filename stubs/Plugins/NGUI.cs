@@ -11,11 +11,19 @@ public class EventDelegate {
 		public object value { get; set; }
 	}
 
+	public delegate void Callback();
+
 	MonoBehaviour mTarget;
 	string mMethodName;
 	MethodInfo mMethod;
+	Callback mCallback;
 
 	public Parameter[] parameters { get; private set; }
+
+	public EventDelegate(Callback call) {
+		mCallback = call;
+		parameters = new Parameter[0];
+	}
 
 	public EventDelegate(MonoBehaviour target, string methodName) {
 		mTarget = target;
@@ -26,6 +34,10 @@ public class EventDelegate {
 
 	// Calls the method with the parameter values (an unset parameter passes null or the default).
 	public bool Execute() {
+		if (mCallback != null) {
+			mCallback();
+			return true;
+		}
 		if (mMethod == null || mTarget == null) return false;
 		object[] args = new object[parameters.Length];
 		for (int i = 0; i < args.Length; i++) args[i] = parameters[i] != null ? parameters[i].value : null;
@@ -34,7 +46,7 @@ public class EventDelegate {
 	}
 
 	bool SameAs(EventDelegate other) {
-		return other != null && (object)other.mTarget == mTarget && other.mMethodName == mMethodName;
+		return other != null && (object)other.mTarget == mTarget && other.mMethodName == mMethodName && other.mCallback == mCallback;
 	}
 
 	public static void Execute(List<EventDelegate> list) {
@@ -99,10 +111,10 @@ public class UIWidgetContainer : MonoBehaviour {
 public class UIButtonColor : UIWidgetContainer {
 	public enum State { Normal, Hover, Pressed, Disabled }
 
-	public State state { get; private set; }
+	State mState;
 
 	public void SetState(State state, bool immediate) {
-		this.state = state;
+		mState = state;
 	}
 }
 
@@ -118,6 +130,8 @@ public class UIButton : UIButtonColor {
 
 public class UIToggle : UIWidgetContainer {
 	public bool startsActive;
+	// Runs when the value changes.
+	public List<EventDelegate> onChange = new List<EventDelegate>();
 	bool mSet;
 	bool mValue;
 
@@ -125,8 +139,10 @@ public class UIToggle : UIWidgetContainer {
 	public bool value { get { return mSet ? mValue : startsActive; } set { Set(value); } }
 
 	public void Set(bool state, bool notify = true) {
+		bool changed = state != value;
 		mSet = true;
 		mValue = state;
+		if (changed && notify) EventDelegate.Execute(onChange);
 	}
 
 	void OnClick() {

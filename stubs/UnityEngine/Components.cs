@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's built-in components (UnityEngine: renderers, Sprite, Animator, colliders, Camera, ParticleSystem; UnityEngine.AI.NavMeshAgent), written for this project's scripts; they keep what is set and draw nothing.
-using System;
 
 namespace UnityEngine
 {
@@ -32,12 +31,6 @@ namespace UnityEngine
 		public Color endColor { get; set; } = Color.white;
 		public float startWidth { get; set; } = 1f;
 		public float endWidth { get; set; } = 1f;
-
-		public int positionCount
-		{
-			get { return points.Length; }
-			set { Array.Resize(ref points, value); }
-		}
 
 		public void SetPosition(int index, Vector3 position) { points[index] = position; }
 		public Vector3 GetPosition(int index) => points[index];

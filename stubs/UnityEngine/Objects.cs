@@ -222,14 +222,13 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		// An active scene object by name, or by path "A/B/C" (A anywhere; "/A/B/C": A a root).
+		// An active scene object by name, or by path "A/B/C" (A anywhere).
 		public static GameObject Find(string name)
 		{
-			bool rooted = name.StartsWith("/");
-			string[] parts = name.TrimStart('/').Split('/', 2);
+			string[] parts = name.Split('/', 2);
 			foreach (GameObject go in Engine.objects)
 			{
-				if (!go.activeInHierarchy || go.name != parts[0] || rooted && go.transform.parent != null) continue;
+				if (!go.activeInHierarchy || go.name != parts[0]) continue;
 				if (parts.Length == 1) return go;
 				Transform t = go.transform.Find(parts[1]);
 				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
@@ -350,7 +349,5 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(co => ReferenceEquals(co.owner, this) && co.routine == routine);
-		public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(co => co == routine);
-		public void StopAllCoroutines() => Engine.StopCoroutines(co => ReferenceEquals(co.owner, this));
 	}
 }

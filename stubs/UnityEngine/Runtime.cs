@@ -15,16 +15,13 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo>();
 		internal static double now;
 
-		// stand-in only
-		public static int FrameCount { get; private set; }
+		static int frame;
 
 		// stand-in only: one frame: pending Start calls, Update, coroutines, then due destroys.
 		public static void Step(float deltaTime = 1f / 60f)
 		{
-			FrameCount++;
-			Time.unscaledDeltaTime = deltaTime;
+			frame++;
 			Time.deltaTime = deltaTime * Time.timeScale;
-			Time.unscaledTime += deltaTime;
 			now += Time.deltaTime;
 			foreach (MonoBehaviour mb in Live())
 				if (mb.live && !mb.started)
@@ -35,7 +32,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Live())
 				if (mb.live && mb.started) Send(mb, "Update", null);
 			foreach (Coroutine co in coroutines.ToArray())
-				if (!co.done && co.frame != FrameCount && co.Ready()) Advance(co);
+				if (!co.done && co.frame != frame && co.Ready()) Advance(co);
 			for (int i = 0; i < destroys.Count; i++)
 				if (destroys[i].at <= now)
 				{
@@ -43,12 +40,6 @@ namespace UnityEngine
 					destroys.RemoveAt(i--);
 					DestroyNow(obj);
 				}
-		}
-
-		// stand-in only: steps frames of frameTime until that many unscaled seconds have passed.
-		public static void Run(float seconds, float frameTime = 1f / 60f)
-		{
-			for (double t = 0; t < seconds - frameTime * 0.001; t += frameTime) Step(frameTime);
 		}
 
 		// stand-in only: empties the scene, assets, coroutines, time and input.
@@ -64,9 +55,9 @@ namespace UnityEngine
 			destroys.Clear();
 			Resources.assets.Clear();
 			now = 0;
-			Time.deltaTime = Time.unscaledDeltaTime = Time.unscaledTime = 0f;
+			Time.deltaTime = 0f;
 			Time.timeScale = 1f;
-			FrameCount = 0;
+			frame = 0;
 			Input.mousePosition = Vector3.zero;
 			Input.touches = new Touch[0];
 		}
@@ -173,7 +164,7 @@ namespace UnityEngine
 		// Runs to the next yield: a nested IEnumerator runs inside it at once, anything else is waited on.
 		static void Advance(Coroutine co)
 		{
-			co.frame = FrameCount;
+			co.frame = frame;
 			try
 			{
 				while (co.stack.Count > 0 && !co.done)
@@ -257,12 +248,8 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time => (float)Engine.now;
 		public static float deltaTime { get; internal set; }
-		public static float unscaledTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount => Engine.FrameCount;
 	}
 
 	public class YieldInstruction { }

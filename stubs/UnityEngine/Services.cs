@@ -35,7 +35,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine(message);
-		public static void LogWarning(object message) => Console.WriteLine(message);
 		public static void LogError(object message) => Console.WriteLine(message);
 		public static void LogException(Exception exception) => Console.WriteLine(exception);
 		// Nothing to pause outside the editor.
@@ -72,8 +71,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static T Load<T>(string path) where T : Object => Load(path) as T;
 
 		// stand-in only: a GameObject registered here leaves the scene and becomes a prefab asset
 		// (no messages, not found); register it before adding scripts so none of them wakes.
@@ -134,7 +131,6 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			this.url = url;
 			Task.Run(async () =>
 			{
 				try
@@ -153,7 +149,6 @@ namespace UnityEngine
 			});
 		}
 
-		public string url { get; }
 		public bool isDone => done;
 		public string text => done ? body ?? "" : "";
 		public string error => done ? failure : null;
