@@ -296,17 +296,13 @@ public class CData
 	public void levelUp(int updatedLevel){
 		int diffLevel = updatedLevel - cLevel;
 		if (diffLevel > 0) {
-			// Only the base grows; the passive bonus is taken off and put back.
-			cMaxHP -= passiveBonus [0];
-			cAttack -= passiveBonus [1];
-			cMaxHP += Mathf.CeilToInt (cMaxHP * diffLevel * 0.1f);
+			// Only the base grows, not the passive bonus in it.
+			cMaxHP += Mathf.CeilToInt ((cMaxHP - passiveBonus [0]) * diffLevel * 0.1f);
 			// Mana grows only for characters that have mana, so zero-mana units stay at 0.
 			if (cMaxMana > 0) {
 				cMaxMana += Mathf.CeilToInt (cMaxMana * diffLevel * 0.1f);
 			}
-			cAttack += Mathf.CeilToInt (cAttack * diffLevel * 0.1f);
-			cMaxHP += passiveBonus [0];
-			cAttack += passiveBonus [1];
+			cAttack += Mathf.CeilToInt ((cAttack - passiveBonus [1]) * diffLevel * 0.1f);
 			// A lower or equal level is ignored, so stats never shrink.
 			cLevel = updatedLevel;
 		}
