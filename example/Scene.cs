@@ -380,6 +380,8 @@ public static class Scene
         Label(popBuy, "COST");
         popBuyController.characterListController = characterListController;
         popBuyController.cMixController = cMix;
+        // Every object here is on layer 0, Default.
+        popBuyController.popupLayer = 1;
         characterListController.popBuyCharacterController = popBuyController;
 
         GameObject popNew = Node("PopNewCharacter", ui);

@@ -282,7 +282,7 @@ public class CDao
             tData.posList[toPosition] = 0;
             tData.setPos(toPosition, fromSeq);
 
-            cList[toCSeq].cPosition = 0; 
+            cList[toCSeq].cPosition = -1;
             cList[fromSeq].cPosition = toPosition;
         } else if (fromPos == -1 && toCSeq == -1)
         {

@@ -157,6 +157,7 @@ public class CData
 		this.cGrade = cData.cGrade;
 		this.cType = cData.cType;
 		this.cLevel = cData.cLevel;
+		this.cMaxLevel = cData.cMaxLevel;
 		this.cExp = 0;
 		this.cMaxHP = cData.cMaxHP;
 		this.cMaxMana = cData.cMaxMana;
@@ -166,6 +167,11 @@ public class CData
 		this.cDefence = cData.cDefence;
 		this.cAvoidance = cData.cAvoidance;
 		this.cPosition = cPosition;
+		this.cDropItems = cData.cDropItems;
+		this.cIsBoss = cData.cIsBoss;
+		this.cCost = cData.cCost;
+		this.cRuby = cData.cRuby;
+		this.cDiamond = cData.cDiamond;
 		this.cIsHero = cData.cIsHero;
 	}
 
@@ -213,15 +219,14 @@ public class CData
 	/// its own.
 	/// </summary>
 	public List<string> getDroppedItems(){
-		System.Random rnd = new System.Random ();
 		// A null cDropItems throws here, and an entry without ':' makes splitItem[1] out of range.
 		string[] temp = cDropItems.Split(',');
 		List<string> returnList = new List<string> ();
 		foreach (string dropItem in temp) {
 			string[] splitItem = dropItem.Split(':');
-			// Next(1, 100) returns 1 to 99, so a percent of 99 or more always drops and a percent
-			// of 0 never drops.
-			if (int.Parse (splitItem [1]) >= rnd.Next (1, 100)) {
+			// getRandomInt(1, 100) returns 1 to 99, so a percent of 99 or more always drops and a
+			// percent of 0 never drops.
+			if (int.Parse (splitItem [1]) >= CalculateUtils.getRandomInt (1, 100)) {
 				returnList.Add (splitItem [0]);
 			}
 		}

@@ -506,7 +506,8 @@ public class CSlotController : Singleton<CSlotController>
         for (int i = 0; i < CDao.Instance.currentTeam.maxCnt; i++)
         {
             // This finds objects by the names "C_Pos_i" and "C3D_Pos_i" given in respawnCharacter,
-            // so every slot from 0 to maxCnt-1 must already hold a spawned character.
+            // which spawns only the filled slots.
+            if (CDao.Instance.currentTeam.posList[i] == 0) continue;
             GameObject t2DPos = GameObject.Find(Constants.PATH_2D_C_SLOT + "pos_" + i + "/C_Pos_" + i);
             t2DPos.transform.position = spawn2DPoint[i].transform.position;
             GameObject t3DPos = GameObject.Find(Constants.PATH_3D_C_SLOT + "pos_" + i + "/C3D_Pos_" + i);

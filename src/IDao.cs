@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -208,9 +209,8 @@ public class IDao
         if (iInitInfoList != null)
         {
             int count = iInitInfoList.Count;
-            // Ids are assumed to be "C" plus a three-digit number from 1 to the table size.
-            // rnd.Next's upper bound is exclusive, so 12 entries give C001 to C012.
-            return "C" + string.Format("{0:000}", rnd.Next(1, count + 1));
+            // One of the table's own ids; rnd.Next's upper bound is exclusive.
+            return iInitInfoList.Keys.ElementAt(rnd.Next(0, count));
         }
         // This is returned when the item table has not loaded.
         return "C000";

@@ -38,6 +38,7 @@ public class NumberRenderer : MonoBehaviour {
 				// width. At least one holder must already exist.
 				GameObject go = (GameObject)Instantiate(genaricNumber, numbers[numbers.Count - 1].gameObject.transform.position + new Vector3(numbers[numbers.Count - 1].render.bounds.size.x, 0, 0), Quaternion.identity);
 				go.transform.parent = this.gameObject.transform;
+				go.transform.eulerAngles = new Vector3(90, 0, 0);
 				numbers.Add(go.GetComponent<SpriteNumber>());
             }
             

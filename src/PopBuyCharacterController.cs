@@ -49,8 +49,8 @@ public class PopBuyCharacterController : MonoBehaviour {
 			// foreach는 반드시 터치없이 초기화해야 정상작동됨.
 			foreach (Touch finger in Input.touches)
 			{
-				Vector2 touchPos = UICamera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
-				RaycastHit2D hit = Physics2D.Raycast(touchPos, Vector2.zero, (float)this.popupLayer);
+				Vector2 touchPos = UICamera.mainCamera.ScreenToWorldPoint(finger.position);
+				RaycastHit2D hit = Physics2D.Raycast(touchPos, Vector2.zero, Mathf.Infinity, this.popupLayer);
 
 				// Cast a ray to a collider
 				if (hit)

@@ -67,7 +67,7 @@ public class TutorialController : Singleton<TutorialController>
     public void skipTutorial()
     {
         // The user moves on to HOW_TO_MIX only if a character now exists; otherwise the popup
-        // closes and uTutorial stays NEW_USER.
+        // closes and uTutorial stays NEW_USER. Either way the pause set in runTutorial_0 ends.
         if(CDao.Instance.CList.Count != 0)
         {
             loginManager.nowUser.uTutorial = (int)Status.HOW_TO_MIX;
@@ -78,6 +78,7 @@ public class TutorialController : Singleton<TutorialController>
         else
         {
             tutorial_0.SetActive(false);
+            Time.timeScale = Constants.GAME_SPEED;
             Debug.Log("캐릭을 추가하는데에 에러가 발생했습니다.");
         }
     }

@@ -67,15 +67,16 @@ public class TutorialPageController : MonoBehaviour {
             // Post-increment hides the current page, then the next index is shown.
             pageList[nowPage++].SetActive(false);
             pageList[nowPage].SetActive(true);
+            // Moving forward from page 0 must re-enable Back, on the last page too.
             if (nowPage == pageList.Count - 1)
             {
                 btn_next.isEnabled = false;
                 btn_next.SetState(UIButtonColor.State.Disabled, true);
+                btn_back.isEnabled = true;
+                btn_back.SetState(UIButtonColor.State.Normal, true);
             }
             else
             {
-                // Moving forward from page 0 must re-enable Back; the last page only needs Next
-                // disabled.
                 btn_back.isEnabled = true;
                 btn_back.SetState(UIButtonColor.State.Normal, true);
             }
@@ -93,14 +94,16 @@ public class TutorialPageController : MonoBehaviour {
             // Post-decrement hides the current page, then the previous index is shown.
             pageList[nowPage--].SetActive(false);
             pageList[nowPage].SetActive(true);
+            // Moving back from the last page must re-enable Next, on the first page too.
             if (nowPage == 0)
             {
                 btn_back.isEnabled = false;
                 btn_back.SetState(UIButtonColor.State.Disabled, true);
+                btn_next.isEnabled = true;
+                btn_next.SetState(UIButtonColor.State.Normal, true);
             }
             else
             {
-                // Moving back from the last page must re-enable Next.
                 btn_next.isEnabled = true;
                 btn_next.SetState(UIButtonColor.State.Normal, true);
             }

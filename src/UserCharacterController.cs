@@ -69,9 +69,8 @@ public class UserCharacterController : Singleton<UserCharacterController>
                 h = UltimateJoystick.GetHorizontalAxis("UserCharacter");
                 v = UltimateJoystick.GetVerticalAxis("UserCharacter");
                 movementDirection = new Vector3(h, 0f, v);
-                // Movement needs both axes non-zero, so a purely horizontal or vertical push is
-                // ignored.
-                if(h != 0 && v != 0 && userCharacter.cStatus != ActionController.Status.Dead)
+                // Any push off the centre moves, a purely horizontal or vertical one too.
+                if((h != 0 || v != 0) && userCharacter.cStatus != ActionController.Status.Dead)
                 {
                     Debug.Log("h : " + h + " , v : " + v);
                     userCharacter.moveByJoystick(movementDirection);

@@ -63,11 +63,12 @@ public class UserTouchController : Singleton<UserTouchController>
             }
         }
         
-        ac.clicked = true;
         Debug.LogError("6 ac.cKind : " + ac.cKind + " ac.cMode : " + ac.cMode);
 
         if(ac.cKind.Equals(UtilController.KIND.C.ToString()) && ac.cMode != ActionController.Mode.DisAble)
         {
+            // Only a drag copy made here may be dragged.
+            ac.clicked = true;
             // Stored so the original can be put back in place when the touch ends.
             firstClickedPosition = ac.transform.position;
             cloneChacterObjForDrag = getCloneCharacterForDrag();

@@ -27,6 +27,7 @@ public class WWWTest : MonoBehaviour {
     {
         Debug.Log("[Debug] ret: " + ret);
         WWWHelper helper = WWWHelper.Instance;
+		helper.OnHttpRequest -= OnHttpRequest;
 		helper.OnHttpRequest += OnHttpRequest;
         helper.get(100,url);
 

@@ -80,6 +80,10 @@ public class DataTests : GameTest
 		Assert.Equal(new[] { 0, a, 0, 0, 0, b, 0, 0, 0, 0 }, team.posList);
 		Assert.Equal((1, 5, 2), (c.CList[a].cPosition, c.CList[b].cPosition, team.nowCnt));
 		Assert.Equal(5, c.getPosFromTeam(b));
+		c.addNewCharacter(5, 0);
+		Assert.Equal(-1, c.CList[b].cPosition);
+		Assert.True(c.setAutoPosCharacter(team, b));
+		Assert.Equal(0, c.CList[b].cPosition);
 	}
 
 	[Fact]
@@ -101,6 +105,7 @@ public class DataTests : GameTest
 	public void NextLevelCostFollowsLevelGradeAndRuby()
 	{
 		Assert.Equal(18, CDao.Instance.CInitInfoList["C004"].getNextCost());
+		Assert.Equal(18, CDao.Instance.CList[CDao.Instance.addNewHeroCharacter("C004")].getNextCost());
 		CDao.Instance.updateInitCInfo("C004", 3);
 		Assert.Equal(54, CDao.Instance.CInitInfoList["C004"].getNextCost());
 	}
@@ -112,6 +117,10 @@ public class DataTests : GameTest
 		Assert.Equal("I014:40,I013:10", orc.cDropItems);
 		orc.cDropItems = "I014:99,I013:0,I001:100";
 		Assert.Equal(new[] { "I014", "I001" }, orc.getDroppedItems());
+		CDao.Instance.addNewHeroCharacter("C001");
+		CData chief = CDao.Instance.CList[CDao.Instance.addNewCharacter("M019")];
+		Assert.Equal(1, chief.cIsBoss);
+		Assert.Subset(new HashSet<string> { "I001", "I013" }, chief.getDroppedItems().ToHashSet());
 	}
 
 	[Fact]
@@ -147,6 +156,7 @@ public class DataTests : GameTest
 		d.removeItem(1);
 		Assert.Equal(new[] { 2 }, d.IList.Keys);
 		Assert.Empty(d.IList_Stackable);
+		Assert.Contains(d.getRandomIId(), d.IInitInfoList.Keys);
 	}
 
 	[Fact]

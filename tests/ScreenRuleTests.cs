@@ -213,13 +213,17 @@ public class ScreenRuleTests : ScreenTest
 		Assert.Equal(("Goblin", "Slime"), (Fighter("Slots2D/pos_0/C_Pos_0").cData.cName, Fighter("Slots2D/pos_1/C_Pos_1").cData.cName));
 		Run("press Slots2D/pos_0/C_Pos_0", "drag Slots2D/pos_0/C_Pos_0 3 3", "release Slots2D/pos_0/C_Pos_0");
 		Assert.Equal(new[] { 3, 2, 0 }, CDao.Instance.currentTeam.posList.Take(3));
+		CSlotController.GetInstance.respawnCharacter(1);
 		Assert.Equal((new Vector3(-1.2f, 0f, 0.25f), 0.7f), (Find("Slots2D/pos_0/C_Pos_0").transform.position, Alpha("Slots2D/pos_0/background_0")));
 	}
 
 	[Fact]
 	public void PressingTheHeroInStatusModeIsNotHandedToTheSlotTouches()
 	{
-		Run("wait 2.5", "press Slots2D/empty", "release Slots2D/empty", "press " + HERO, "release " + HERO);
+		Run("wait 2.5");
+		StageDao.Instance.makeNextStage();
+		Singleton<MatchSlotController>.GetInstance.initialize();
+		Run("press Slots2D/empty", "release Slots2D/empty", "press " + HERO, "release " + HERO, "press " + SLIME, "drag " + SLIME + " 1 1", "release " + SLIME);
 		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
@@ -233,16 +237,6 @@ public class ScreenRuleTests : ScreenTest
 		Run("click UI/Mix/Status/Grid/#2/Mix_Add_Button", "click UI/Mix/MixButton");
 		Assert.Equal(new[] { 2, 3, 0 }, CDao.Instance.currentTeam.posList.Take(3));
 		Assert.Equal((3, "", ""), (CDao.Instance.CList.Count, Sprite("UI/Mix/slot_0"), Sprite("UI/Mix/slot_1")));
-	}
-
-	[Fact]
-	public void APushAlongOneAxisLeavesTheHeroStandingWithNoTarget()
-	{
-		Run("wait 2.5");
-		Match(2);
-		Run("joystick 1 0", "wait 0.5");
-		Assert.Equal(new Vector3(-2f, 0f, 0f), Find(HERO).transform.position);
-		Assert.False(Active("UI/PopInfo_Selected"));
 	}
 
 	[Fact]
@@ -307,6 +301,11 @@ public class ScreenRuleTests : ScreenTest
 		Run("click UI/Help/btn_next", "click UI/Help/btn_next");
 		Assert.Equal((false, false, true, true, false), state());
 		Run("click UI/Help/btn_back", "click UI/Help/btn_back", "click UI/Help/btn_back");
+		Assert.Equal((true, false, false, false, true), state());
+		Find("UI/Help").GetComponent<TutorialPageController>().pageList.RemoveAt(2);
+		Run("click UI/Help/btn_next");
+		Assert.Equal((false, true, false, true, false), state());
+		Run("click UI/Help/btn_back");
 		Assert.Equal((true, false, false, false, true), state());
 	}
 

@@ -333,6 +333,7 @@ public class ScreenTests : ScreenTest
 		Transform badge = Find("Slots2D/pos_0/C_Pos_0/LevelRenderer(Clone)").transform;
 		Assert.Equal(new[] { "1", "3" }, badge.Cast<Transform>().Select(t => t.GetComponent<SpriteRenderer>().sprite.name));
 		Assert.Equal(0.1f, badge.GetChild(1).position.x - badge.GetChild(0).position.x, 4);
+		Assert.Equal(badge.GetChild(0).eulerAngles, badge.GetChild(1).eulerAngles);
 	}
 
 	[Fact]

@@ -127,6 +127,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Infinity = float.PositiveInfinity;
 		public static int Abs(int value) => Math.Abs(value);
 		public static float Abs(float value) => Math.Abs(value);
 		public static float Min(float a, float b) => Math.Min(a, b);

@@ -147,6 +147,7 @@ namespace UnityEngine
 		public Transform transform => (Transform)components[0];
 		public GameObject gameObject => this;
 		public bool activeSelf => active;
+		public int layer { get; set; }
 		public bool activeInHierarchy => active && !destroyed && (transform.parent != null ? transform.parent.gameObject.activeInHierarchy : !isAsset);
 
 		public void SetActive(bool value)

@@ -311,14 +311,14 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		// A point test at origin (direction and distance unused) against the x/y extent of each enabled
-		// BoxCollider on an active object, centred on its transform.position + center; the last such
-		// object in scene order (the most recently made, drawn on top) wins.
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity)
+		// BoxCollider on an active object whose layer is in layerMask, centred on its transform.position
+		// + center; the last such object in scene order (the most recently made, drawn on top) wins.
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = -1)
 		{
 			var hit = new RaycastHit2D();
 			foreach (GameObject go in Engine.objects)
 			{
-				if (!go.activeInHierarchy) continue;
+				if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
 				foreach (Component c in go.components)
 					if (c is BoxCollider box && box.enabled)
 					{
