@@ -75,8 +75,8 @@ public class CDao
     #region initCList
     private void initCInfoList()
     {
-        XMLUtils xmlL = new XMLUtils("CharacterInitInfo");
-        cInitInfoList = xmlL.readCInitInfoXml();
+        XMLUtils xmlUtils = new XMLUtils("CharacterInitInfo");
+        cInitInfoList = xmlUtils.readCInitInfoXml();
     }
 
     private void initCGradeInfoList()
@@ -101,8 +101,8 @@ public class CDao
 
     private void initMixInfoList()
     {
-        XMLUtils xmlL = new XMLUtils("CMixedInfo");
-        cMixInfoList = xmlL.readCMixInfoXml();
+        XMLUtils xmlUtils = new XMLUtils("CMixedInfo");
+        cMixInfoList = xmlUtils.readCMixInfoXml();
     }
     #endregion
 

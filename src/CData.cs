@@ -220,9 +220,9 @@ public class CData
 	/// </summary>
 	public List<string> getDroppedItems(){
 		// A null cDropItems throws here, and an entry without ':' makes splitItem[1] out of range.
-		string[] temp = cDropItems.Split(',');
+		string[] dropItems = cDropItems.Split(',');
 		List<string> returnList = new List<string> ();
-		foreach (string dropItem in temp) {
+		foreach (string dropItem in dropItems) {
 			string[] splitItem = dropItem.Split(':');
 			// getRandomInt(1, 100) returns 1 to 99, so a percent of 99 or more always drops and a
 			// percent of 0 never drops.

@@ -75,7 +75,7 @@ public class CMixController : MonoBehaviour
 
     public void refreshAll()
     {
-        cStatusController.initCStatus3();
+        cStatusController.initCStatus();
         for (int i = 0; i < mixSlotIcons.Length; i++)
         {
             mixSlotIcons[i].spriteName = i < mixList.Count ? CDao.Instance.CList[mixList[i]].cStatusPrefab : string.Empty;

@@ -558,17 +558,15 @@ public class CSlotController : Singleton<CSlotController>
     // 죽은 캐릭터는 제거한 상태에서 반환.
     public CActionController[] getLiveACArray()
     {
-        // This local list hides the aCList field; the loop reads the map through the ACList
-        // property.
-        List<CActionController> aCList = new List<CActionController>();
+        List<CActionController> liveACList = new List<CActionController>();
         foreach (KeyValuePair<int, CActionController> item in ACList)
         {
             if (item.Value.cStatus != ActionController.Status.Dead)
             {
-                aCList.Add(item.Value);
+                liveACList.Add(item.Value);
             }
         }
-        return aCList.ToArray();
+        return liveACList.ToArray();
     }
 
     // 슬롯 디테일을 열어주는 메서드

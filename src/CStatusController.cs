@@ -14,7 +14,7 @@ public class CStatusController : MonoBehaviour
 
     public List<GameObject> statusObjList;
 
-    public void initCStatus3()
+    public void initCStatus()
     {
         for (int i = cStatus_grid.transform.childCount - 1; i >= 0; i--)
         {

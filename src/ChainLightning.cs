@@ -125,35 +125,35 @@ public class ChainLightning : MonoBehaviour
 
 	public void SetColor(int c)
 	{
-		Color black = Color.black;
+		Color color = Color.black;
 		switch ((SelectColor)c)
 		{
 		case SelectColor.Red:
-			black = Color.red;
+			color = Color.red;
 			break;
 		case SelectColor.Green:
-			black = Color.green;
+			color = Color.green;
 			break;
 		case SelectColor.Spark:
-			black = new Color(0f, 0.8f, 1f);
+			color = new Color(0f, 0.8f, 1f);
 			break;
 		case SelectColor.White:
-			black = Color.white;
+			color = Color.white;
 			break;
 		case SelectColor.Black:
-			black = Color.black;
+			color = Color.black;
 			break;
 		case SelectColor.YellowSlime:
-			black = new Color(0.9f, 0.8f, 0.2f);
+			color = new Color(0.9f, 0.8f, 0.2f);
 			break;
 		// Values outside the enum fall back to blue, including 0, because Red starts at 1.
 		default:
-			black = Color.blue;
+			color = Color.blue;
 			break;
 		}
 		if ((bool)newObjLightning)
 		{
-			newLightning.ColorLightning = black;
+			newLightning.ColorLightning = color;
 		}
 	}
 }

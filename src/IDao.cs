@@ -264,9 +264,8 @@ public class IDao
     /// <returns></returns>
     public IData getRewardItem(int iTC)
     {
-        // This local hides the iList field. It is keyed 0..rCount-1 so a random index can pick an
-        // entry.
-        Dictionary<int, ItemBaseInfoData> iList = new Dictionary<int, ItemBaseInfoData>();
+        // Keyed 0..rCount-1 so a random index can pick an entry.
+        Dictionary<int, ItemBaseInfoData> rewardList = new Dictionary<int, ItemBaseInfoData>();
         int rCount = 0;
 
         foreach (KeyValuePair<string, ItemBaseInfoData> iItem in iInitInfoList)
@@ -275,12 +274,12 @@ public class IDao
             // accepts grades 0 to 2.
             if(iItem.Value.iType < 4 && iItem.Value.iTC < iTC)
             {
-                iList.Add(rCount++, iItem.Value);
+                rewardList.Add(rCount++, iItem.Value);
             }
         }
 
         // When nothing qualifies, the dictionary is empty and the lookup throws
         // KeyNotFoundException.
-        return iList[CalculateUtils.getRandomInt(0, rCount)].getIData();
+        return rewardList[CalculateUtils.getRandomInt(0, rCount)].getIData();
     }
 }

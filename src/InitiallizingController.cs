@@ -39,7 +39,7 @@ public class InitiallizingController : MonoBehaviour {
         Singleton<CSlotController>.GetInstance.initialize();
         Singleton<MatchSlotController>.GetInstance.initialize();
         tutorialController.initialize();
-        tutorialController.runTutorial2();
+        tutorialController.runTutorial();
         popBuyCharacterController.initialize();
         Singleton<UserCharacterController>.GetInstance.initialize();
         Singleton<MenuController>.GetInstance.initialize();

@@ -66,7 +66,7 @@ public class JsonHelper : Singleton<JsonHelper> {
         foreach (string item in wrapper.array) {
             CDao.Instance.addNewCharacter(item);
         }
-        cStatusController.initCStatus3();
+        cStatusController.initCStatus();
         yield return null;
     }
 
@@ -85,7 +85,7 @@ public class JsonHelper : Singleton<JsonHelper> {
         foreach (string item in wrapper.array) {
             CDao.Instance.addNewCharacter(item);
         }
-        cStatusController.initCStatus3();
+        cStatusController.initCStatus();
         yield return null;
     }
 

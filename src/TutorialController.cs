@@ -41,7 +41,7 @@ public class TutorialController : Singleton<TutorialController>
         return StageDao.Instance.maxRound;
     }
 
-    public void runTutorial2()
+    public void runTutorial()
     {
         switch(nowStatus())
         {

@@ -20,14 +20,14 @@ public class UserTouchController : Singleton<UserTouchController>
     /// </summary>
     public GameObject getCloneCharacterForDrag()
     {
-        GameObject a = touchedCharacter.transform.Find("Character").gameObject;
-        GameObject b = GameObject.Instantiate(a, touchedCharacter.transform.parent);
-        SpriteRenderer[] spriteRenderers = b.GetComponentsInChildren<SpriteRenderer>();
+        GameObject character = touchedCharacter.transform.Find("Character").gameObject;
+        GameObject clone = GameObject.Instantiate(character, touchedCharacter.transform.parent);
+        SpriteRenderer[] spriteRenderers = clone.GetComponentsInChildren<SpriteRenderer>();
         foreach (SpriteRenderer s in spriteRenderers)
         {
             s.sortingLayerName = "PlayForeground";
         }
-        return b;
+        return clone;
     }
     
     public void onTouchDownCharacter(ActionController ac)

@@ -179,14 +179,14 @@ class XMLUtils
         if(xmlDoc != null)
         {
             var stageMonsterList = new Dictionary<string, StageData >();
-            foreach(XmlElement list in xmlDoc.SelectNodes("stages/stage"))
+            foreach(XmlElement listElement in xmlDoc.SelectNodes("stages/stage"))
             {
                 var stageData = new StageData(
-                    int.Parse(list.SelectSingleNode("round").InnerText),
-                    list.SelectSingleNode("field").InnerText,
-                    list.SelectSingleNode("posInfo").InnerText
+                    int.Parse(listElement.SelectSingleNode("round").InnerText),
+                    listElement.SelectSingleNode("field").InnerText,
+                    listElement.SelectSingleNode("posInfo").InnerText
                 );
-                stageMonsterList.Add(list.SelectSingleNode("field").InnerText + "-" + list.SelectSingleNode("round").InnerText, stageData);
+                stageMonsterList.Add(listElement.SelectSingleNode("field").InnerText + "-" + listElement.SelectSingleNode("round").InnerText, stageData);
             }
             return stageMonsterList;
         }

@@ -267,7 +267,7 @@ public class ScreenRuleTests : ScreenTest
 	{
 		Run("wait 1.1");
 		LoginManager.GetInstance.nowUser.uTutorial = (int)TutorialController.Status.NEW_USER;
-		TutorialController.GetInstance.runTutorial2();
+		TutorialController.GetInstance.runTutorial();
 		Run("wait 5.5");
 		Assert.Equal((false, 1f), (Active("UI/Tutorial/Tutorial_0"), Time.timeScale));
 	}
