@@ -155,9 +155,7 @@ public class CDao
 
     public int addNewHeroCharacter(string cId)
     {
-        int cSeq = -1;
-
-        cSeq = ++seq;
+        int cSeq = ++seq;
         cList.Add(cSeq, new CData(cInitInfoList[cId], cSeq, -1));
         cList[cSeq].isUserCharacter = true;
 
@@ -181,8 +179,7 @@ public class CDao
         {
             // Any failure, such as an id missing from MInitInfoList, is reported as -1, the same
             // value as a full team.
-            int cSeq = addNewCharacter(cId);
-            return cSeq;
+            return addNewCharacter(cId);
         }
         catch (Exception)
         {
@@ -304,7 +301,7 @@ public class CDao
             int total = cInitInfoList.Count;
             // Ids are assumed to run C001..C{count} with three-digit padding; with 12 entries,
             // Next(1, 13) gives 1..12, so "C001".."C012".
-            return "C" + string.Format("{0:000}", (int)(rnd.Next(1, total+1)));
+            return "C" + string.Format("{0:000}", rnd.Next(1, total+1));
         }
         else {
             return "C000";

@@ -170,13 +170,11 @@ public class CaptureController : Singleton<CaptureController> {
     Debug.LogError("slotNum : " + slotNumToCapture + " 에 포획가능");
     if (slotNumToCapture == -1) return;
 
-    ActionController cActionController = ac;
-
     // Only monsters in Capture status qualify, limited by MAX_MONSTER_SLOT_COUNT.
-    if(cActionController != null && cActionController.cStatus == ActionController.Status.Capture && CDao.Instance.getMonsterCnt() < Constants.MAX_MONSTER_SLOT_COUNT) {
-      CData cData = MDao.Instance.MInitInfoList[cActionController.cData.cId];
+    if(ac != null && ac.cStatus == ActionController.Status.Capture && CDao.Instance.getMonsterCnt() < Constants.MAX_MONSTER_SLOT_COUNT) {
+      CData cData = MDao.Instance.MInitInfoList[ac.cData.cId];
 
-      cActionController.gameObject.SetActive(false);
+      ac.gameObject.SetActive(false);
 
       addCaptureMonster(cData);
 

@@ -60,7 +60,7 @@ public class ChainLightning : MonoBehaviour
 
 	private void SetDefault()
 	{
-		if ((bool)newObjLightning)
+		if (newObjLightning)
 		{
 			SetColor((int)initialColor);
 		}
@@ -106,7 +106,7 @@ public class ChainLightning : MonoBehaviour
 			newObjLightning = Object.Instantiate(PrefabLightning);
 			newLightning = newObjLightning.GetComponent<Lightning>();
 			SetDefault();
-			newLightning.OrderLayer = CalculateUtils.getMaxOrderInlayer(fromObj.gameObject);
+			newLightning.OrderLayer = CalculateUtils.getMaxOrderInlayer(fromObj);
 			Debug.Log("체인라이트닝을 시전한다. fromObj : " + fromObj.name + " toObj : " + toObj.gameObject.name);
 			newLightning.SetStartPos(fromObj.transform.position);
 			newLightning.SetEndPos(toObj.gameObject.transform.position);
@@ -151,7 +151,7 @@ public class ChainLightning : MonoBehaviour
 			color = Color.blue;
 			break;
 		}
-		if ((bool)newObjLightning)
+		if (newObjLightning)
 		{
 			newLightning.ColorLightning = color;
 		}

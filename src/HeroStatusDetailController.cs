@@ -49,9 +49,8 @@ public class HeroStatusDetailController : Singleton<HeroStatusDetailController> 
     /// spent leaves 3.
     /// </summary>
     public int setAndGetRemainSkillPoint() {
-        int remainPoint = 0;
         CData targetCData = CDao.Instance.CList[Singleton<PSkillFactory>.GetInstance.heroSeq];
-        remainPoint = targetCData.cLevel - Singleton<PSkillFactory>.GetInstance.getTotalPoint();
+        int remainPoint = targetCData.cLevel - Singleton<PSkillFactory>.GetInstance.getTotalPoint();
         label_skill_point.text = "point : " + remainPoint;
         return remainPoint;
     }

@@ -42,7 +42,6 @@ public class InvocationUtils : MonoBehaviour {
     /// </summary>
     public static void AddOnClickEvent(MonoBehaviour target, UIButton btn, string method) {
         EventDelegate onclickEvt = new EventDelegate(target, method);
-        EventDelegate.Parameter param = new EventDelegate.Parameter();
         EventDelegate.Add(btn.onClick, onclickEvt);
     }
 }

@@ -62,7 +62,7 @@ public class JsonHelper : Singleton<JsonHelper> {
         }
         Debug.Log(json);
         Wrapper<string> wrapper = new Wrapper<string>();
-        wrapper.array = jsonFromArray<string>(json.ToString());
+        wrapper.array = jsonFromArray<string>(json);
         foreach (string item in wrapper.array) {
             CDao.Instance.addNewCharacter(item);
         }
@@ -81,7 +81,7 @@ public class JsonHelper : Singleton<JsonHelper> {
         }
         Debug.Log(json);
         Wrapper<string> wrapper = new Wrapper<string>();
-        wrapper.array = jsonFromArray<string>(json.ToString());
+        wrapper.array = jsonFromArray<string>(json);
         foreach (string item in wrapper.array) {
             CDao.Instance.addNewCharacter(item);
         }
@@ -95,16 +95,14 @@ public class JsonHelper : Singleton<JsonHelper> {
     /// load.
     /// </summary>
     private string loadJsonString(string fileName) {
-        string loadString;
         string assetPath = Application.dataPath + "/Resources/" + fileName + ".json";
         if (System.IO.File.Exists(assetPath)) {
-            loadString = System.IO.File.ReadAllText(assetPath);
-            return loadString;
+            return System.IO.File.ReadAllText(assetPath);
         } else {
             string persistentPath = Application.persistentDataPath + "/Resources/" + fileName + ".json";
             string str = System.IO.File.Exists(persistentPath) ? System.IO.File.ReadAllText(persistentPath) : null;
             if (str != null) {
-                return str.ToString();
+                return str;
             } else {
                 Debug.Log("JsonHelper - loadJsonString()] : File Not Found - " + fileName);
                 return null;

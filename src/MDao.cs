@@ -100,8 +100,7 @@ public class MDao
     {
         // The position is the key. Dictionary.Add throws ArgumentException on a duplicate
         // position.
-        CData newCData = new CData(cdata ,pos);
-        mList.Add(pos, newCData);
+        mList.Add(pos, new CData(cdata, pos));
     }
 
     /// <summary>

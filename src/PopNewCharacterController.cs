@@ -26,11 +26,10 @@ public class PopNewCharacterController : Singleton<PopNewCharacterController> {
 	}
 
 	private void showToBeCharacter(CData cData) {
-		string tmpKey = cData.cId;
 		// With a null id nothing is created, and the popup opens empty.
-		if( tmpKey != null ) {
+		if( cData.cId != null ) {
 			// The indexer throws if the id is not in CInitInfoList.
-			CData toBeCInfo = CDao.Instance.CInitInfoList [tmpKey];
+			CData toBeCInfo = CDao.Instance.CInitInfoList [cData.cId];
 
 			UnityEngine.Object obj2D = Resources.Load( Constants.FILE_PATH_2D_C_PREFAB + toBeCInfo.cActionPrefab );
 			GameObject toBeObj = ( GameObject.Instantiate( obj2D, this.toBeParentObj.transform.position, Quaternion.identity ) as GameObject );

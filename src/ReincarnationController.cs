@@ -40,7 +40,7 @@ public class ReincarnationController : MonoBehaviour {
 	public Dictionary<string, int> getCompensationItemList() {
 		Dictionary<string, int> tmpCompensationItem = new Dictionary<string, int>();
 		// 레벨 10 단위로 돌파석 1개
-		int steps = (int)System.Math.Truncate(StageDao.Instance.nowRound / 10d);
+		int steps = StageDao.Instance.nowRound / 10;
 		// Zero is not added, so the grid stays empty below round 10.
 		if (steps > 0) {
 			tmpCompensationItem.Add ("I001", steps);

@@ -6,8 +6,6 @@ public class RendererUtils : MonoBehaviour {
     /// </summary>
     public static void setCharacterTransparencyShadow(GameObject targetObj) {
         float opacity = 0.3f;
-        Transform targetTransform = targetObj.transform;
-
 
         Animator targetAni = targetObj.GetComponent<Animator>();
         if (targetAni != null && targetAni.isActiveAndEnabled) {
@@ -30,7 +28,6 @@ public class RendererUtils : MonoBehaviour {
     /// </summary>
     public static void setCharacterTransparencyOriginal(GameObject targetObj) {
         float opacity = 1f;
-        Transform targetTransform = targetObj.transform;
 
         Animator targetAni = targetObj.GetComponent<Animator>();
         if (targetAni != null && !targetAni.isActiveAndEnabled) {
@@ -51,7 +48,6 @@ public class RendererUtils : MonoBehaviour {
     /// a SpriteRenderer.
     /// </summary>
     public static void setInactiveChildRenderers(GameObject targetObj) {
-        Transform targetTransform = targetObj.transform;
         SpriteRenderer[] childRenderers = targetObj.GetComponentsInChildren<SpriteRenderer>();
         foreach (SpriteRenderer childSprite in childRenderers) {
             childSprite.gameObject.SetActive(false);

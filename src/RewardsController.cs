@@ -59,8 +59,7 @@ public class RewardsController : Singleton<RewardsController>
 		// Exp Bar 표시
 		UISlider uiSlider = this.userInfoUI.GetComponent<UISlider>();
 		// Exp Bar 값 계산을 위해서 현 경험치 계산.
-		float exp = (float)heroDataOne.getExpFromCurrentLevel() / (float)heroDataOne.getRequiredExp();
-		uiSlider.value = exp;
+		uiSlider.value = (float)heroDataOne.getExpFromCurrentLevel() / heroDataOne.getRequiredExp();
 		// Profile Icon 표시
 		this.userInfoUI.transform.Find("ICON_CHARACTER").GetComponent<UISprite>().spriteName = heroDataOne.cStatusPrefab;
 		// Level 표시
@@ -88,7 +87,7 @@ public class RewardsController : Singleton<RewardsController>
 		int diffLevel = toLevel - fromLevel;
 
 		float fromSliderValue = sliderExp.value;
-		float toSliderValue = (float)heroData.getExpFromCurrentLevel() / (float)heroData.getRequiredExp();
+		float toSliderValue = (float)heroData.getExpFromCurrentLevel() / heroData.getRequiredExp();
 		Debug.LogError ("fromExp : " + fromExp + " fromLevel : " + fromLevel + " toExp : " + toExp + " toLevel : " + toLevel + " diffLevel : " + diffLevel + " toSliderValue : " + toSliderValue );
 
 		bool isCompleted = false;

@@ -42,12 +42,10 @@ public class SkillFactory : Singleton<SkillFactory>
     public IEnumerator S002(Dictionary<String, UnityEngine.Object> map)
     {
         // 아처 - 스파이크샷
-        GameObject arrow = null;
-        arrow = Instantiate((map["fromAc"] as ActionController).mArrowPrefab, (map["fromAc"] as ActionController).mAttackSpot.position, Quaternion.identity) as GameObject;
+        GameObject arrow = Instantiate((map["fromAc"] as ActionController).mArrowPrefab, (map["fromAc"] as ActionController).mAttackSpot.position, Quaternion.identity) as GameObject;
         arrow.transform.eulerAngles = new Vector3(90.0f, 0f, 0f);
         arrow.GetComponent<ArrowController>().setCac(map["fromAc"] as ActionController);
-        Vector2 randomPos = UnityEngine.Random.insideUnitCircle * 0.2f;
-        arrow.GetComponent<SpriteRenderer>().sortingOrder = CalculateUtils.getMaxOrderInlayer((map["toObj"] as GameObject).gameObject);
+        arrow.GetComponent<SpriteRenderer>().sortingOrder = CalculateUtils.getMaxOrderInlayer(map["toObj"] as GameObject);
 
         iTween.MoveTo(
             arrow, iTween.Hash(
@@ -129,12 +127,11 @@ public class SkillFactory : Singleton<SkillFactory>
     public IEnumerator S008(Dictionary<String, UnityEngine.Object> map)
     {
         // 아처 - 멀티샷
-        GameObject arrow = null;
-        arrow = Instantiate((map["fromAc"] as ActionController).mArrowPrefab, (map["fromAc"] as ActionController).mAttackSpot.position, Quaternion.identity) as GameObject;
+        GameObject arrow = Instantiate((map["fromAc"] as ActionController).mArrowPrefab, (map["fromAc"] as ActionController).mAttackSpot.position, Quaternion.identity) as GameObject;
         arrow.transform.eulerAngles = new Vector3(90.0f, 0f, 0f);
         Vector2 randomPos = UnityEngine.Random.insideUnitCircle * 0.2f;
 
-        arrow.GetComponent<SpriteRenderer>().sortingOrder = CalculateUtils.getMaxOrderInlayer((map["toObj"] as GameObject).gameObject);
+        arrow.GetComponent<SpriteRenderer>().sortingOrder = CalculateUtils.getMaxOrderInlayer(map["toObj"] as GameObject);
 
         iTween.MoveTo(
             arrow, iTween.Hash(
@@ -159,14 +156,13 @@ public class SkillFactory : Singleton<SkillFactory>
     public IEnumerator S009(Dictionary<String, UnityEngine.Object> map)
     {
         // 아처 - 먼 타겟
-        GameObject arrow = null;
-        arrow = Instantiate((map["fromAc"] as ActionController).mArrowPrefab, (map["fromAc"] as ActionController).mAttackSpot.position, Quaternion.identity) as GameObject;
+        GameObject arrow = Instantiate((map["fromAc"] as ActionController).mArrowPrefab, (map["fromAc"] as ActionController).mAttackSpot.position, Quaternion.identity) as GameObject;
         arrow.transform.eulerAngles = new Vector3(90.0f, 0f, 0f);
         Vector2 randomPos = UnityEngine.Random.insideUnitCircle * 0.2f;
         // The arrow flies to the farthest enemy, while its sorting order still comes from toObj.
         GameObject targetMonster = CalculateUtils.getFarEnemyTarget((map["fromAc"] as ActionController).gameObject, (map["enemySlotController"] as SlotController));
 
-        arrow.GetComponent<SpriteRenderer>().sortingOrder = CalculateUtils.getMaxOrderInlayer((map["toObj"] as GameObject).gameObject);
+        arrow.GetComponent<SpriteRenderer>().sortingOrder = CalculateUtils.getMaxOrderInlayer(map["toObj"] as GameObject);
 
         iTween.MoveTo(
             arrow, iTween.Hash(

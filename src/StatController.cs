@@ -42,9 +42,7 @@ public class StatController : Singleton<StatController> {
 	}
 
 	public StatData getStatDataFromCac( CActionController cac ) {
-		StatData ret = null;
-
-		return ret;
+		return null;
 	}
 
 }

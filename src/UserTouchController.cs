@@ -252,7 +252,6 @@ public class UserTouchController : Singleton<UserTouchController>
 
     public void setBackgroundColor(GameObject targetObj, Color color)
     {
-        SpriteRenderer sr = targetObj.GetComponent<SpriteRenderer>();
-        sr.color = color;
+        targetObj.GetComponent<SpriteRenderer>().color = color;
     }
 }

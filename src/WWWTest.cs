@@ -33,8 +33,7 @@ public class WWWTest : MonoBehaviour {
 
         if (ret != null)
         {
-            T[] obj = JsonHelper.jsonFromArray<T>(ret);
-            return obj;
+            return JsonHelper.jsonFromArray<T>(ret);
         }
         else
         {
