@@ -163,7 +163,7 @@ public class CDao
         // without a team change.
         if (currentTeam == null || currentTeam.heroSeq == 0)
         {
-            currentTeam = new TData(cSeq, 10);
+            currentTeam = new TData(cSeq, Constants.MAX_MONSTER_SLOT_COUNT);
         }
 
         return cSeq;

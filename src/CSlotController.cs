@@ -172,7 +172,7 @@ public class CSlotController : Singleton<CSlotController>
         setSlotAllEmpty();
         Debug.Log("posInfo.Value : " + cSeq + " posInfo.Key : " + pos);
 
-        Debug.Log("cList[posInfo.Value].cActionPrefab : " + "Prefabs/characters/" + CDao.Instance.CList[cSeq].cActionPrefab);
+        Debug.Log("cList[posInfo.Value].cActionPrefab : " + Constants.FILE_PATH_2D_C_PREFAB + CDao.Instance.CList[cSeq].cActionPrefab);
         Object obj = Resources.Load(Constants.FILE_PATH_2D_C_PREFAB + CDao.Instance.CList[cSeq].cActionPrefab);
         GameObject c2DObj = Instantiate(obj, spawn2DPoint[pos].transform.position, Quaternion.identity) as GameObject;
         // hpBar 이미지 불러오기

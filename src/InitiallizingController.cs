@@ -51,9 +51,7 @@ public class InitiallizingController : MonoBehaviour {
         StartCoroutine(loading());
     }
 
-    private 
-
-    IEnumerator loading() {
+    private IEnumerator loading() {
         Debug.LogError("try to load");
         bool isCompleted = false;
         int tryCnt = 0;

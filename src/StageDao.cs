@@ -8,7 +8,7 @@ public class StageDao
 {
 
     /// <summary>
-    /// 필드에 대한 정보가 담긴 リスト.
+    /// 필드에 대한 정보가 담긴 리스트.
     /// 카운트, 몬스터의 종류에 대한 정보가 담겨져 있음.
     /// </summary>
     public Dictionary<string, StageData> stageMList;

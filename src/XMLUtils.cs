@@ -129,7 +129,7 @@ class XMLUtils
             Debug.Log("XMLUtils - loadXML()] : xml 로딩 : " + fileName);
             // Resources.Load takes the name without the ".xml" extension, unlike the disk path
             // above.
-            TextAsset xmlData = Resources.Load(fileName) as TextAsset; ;
+            TextAsset xmlData = Resources.Load(fileName) as TextAsset;
             if(xmlData != null)
             {
                 xmlDoc.LoadXml(xmlData.text);

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2, 3, 4, 5, 7 and the capture hire, through the DAOs reading the shipped data files.
+// Master data, the team, experience, items, rounds and the capture hire, through the DAOs reading the shipped data files.
 public class DataTests : GameTest
 {
 	[Fact]

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 22: arrays, dictionaries and bit arrays to JSON and back (the saved list loaded: ScreenTests).
+// Arrays, dictionaries and bit arrays to JSON and back (the saved list loaded: ScreenTests).
 public class JsonTests : GameTest
 {
 	[Fact]

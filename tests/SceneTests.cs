@@ -6,7 +6,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Jobs 23-25 through scene objects and the frame loop.
+// The hero server, the line test and the stat tables, through scene objects and the frame loop.
 public class SceneTests : GameTest
 {
 	void StepUntilLogged(string text)

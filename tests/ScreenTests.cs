@@ -72,7 +72,7 @@ public abstract class ScreenTest : GameTest
 	}
 }
 
-// One test per job (jobs.md 1, 6, 8-21), each as its user runs it.
+// One test per screen or play, each as its user runs it.
 public class ScreenTests : ScreenTest
 {
 	[Fact]
