@@ -68,17 +68,12 @@ public class TutorialPageController : MonoBehaviour {
             pageList[nowPage++].SetActive(false);
             pageList[nowPage].SetActive(true);
             // Moving forward from page 0 must re-enable Back, on the last page too.
+            btn_back.isEnabled = true;
+            btn_back.SetState(UIButtonColor.State.Normal, true);
             if (nowPage == pageList.Count - 1)
             {
                 btn_next.isEnabled = false;
                 btn_next.SetState(UIButtonColor.State.Disabled, true);
-                btn_back.isEnabled = true;
-                btn_back.SetState(UIButtonColor.State.Normal, true);
-            }
-            else
-            {
-                btn_back.isEnabled = true;
-                btn_back.SetState(UIButtonColor.State.Normal, true);
             }
         }
     }
@@ -95,17 +90,12 @@ public class TutorialPageController : MonoBehaviour {
             pageList[nowPage--].SetActive(false);
             pageList[nowPage].SetActive(true);
             // Moving back from the last page must re-enable Next, on the first page too.
+            btn_next.isEnabled = true;
+            btn_next.SetState(UIButtonColor.State.Normal, true);
             if (nowPage == 0)
             {
                 btn_back.isEnabled = false;
                 btn_back.SetState(UIButtonColor.State.Disabled, true);
-                btn_next.isEnabled = true;
-                btn_next.SetState(UIButtonColor.State.Normal, true);
-            }
-            else
-            {
-                btn_next.isEnabled = true;
-                btn_next.SetState(UIButtonColor.State.Normal, true);
             }
         }
     }
